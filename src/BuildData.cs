@@ -103,7 +103,7 @@ namespace IxteVia
             sql.Append(" where "+wherestr);
             LmsStudentModel model = new LmsStudentModel();
             DBClass.connString = BuildConfig.connStringLms;
-            DataTable dt = LmsDBClass.ExecuteDataTable(sql.ToString());
+            DataTable dt = DBClass.ExecuteDataTable(sql.ToString());
 
             if (dt.Rows.Count > 0)
             {

@@ -166,8 +166,9 @@ namespace IxteVia
                         if (dtParant.Rows.Count > 0)
                         {
                             // The breadcrumb link prefers the column's own prefix. Without one it
-                            // falls back to the list page name plus "_" plus the column ID.
-                            builderNav.AppendFormat("&gt;<a href=\"{0}\">{1}</a>", string.IsNullOrEmpty(dtParant.Rows[0]["InfoColumnPrefix"].ToString()) ? BuildConfig.htmlListPageName + "_" + dtParant.Rows[0]["InfoColumnPKID"].ToString() : dtParant.Rows[0]["InfoColumnPrefix"].ToString(), dtParant.Rows[0]["InfoColumnName"].ToString());
+                            // falls back to "/" plus the list page name plus "_" plus the column ID, the
+                            // same folder that BuildData.GetColumnPageName gives.
+                            builderNav.AppendFormat("&gt;<a href=\"{0}\">{1}</a>", string.IsNullOrEmpty(dtParant.Rows[0]["InfoColumnPrefix"].ToString()) ? "/" + BuildConfig.htmlListPageName + "_" + dtParant.Rows[0]["InfoColumnPKID"].ToString() : dtParant.Rows[0]["InfoColumnPrefix"].ToString(), dtParant.Rows[0]["InfoColumnName"].ToString());
                         }
                     }
                     valuesHolder[3] = string.Format("<p>您现在的位置：<a href=\"{0}\">首页</a>{1}&gt;<span>{2}</span></p>", "/", builderNav.ToString(), Listpage.Rows[0]["InfoColumnName"].ToString());
@@ -482,14 +483,14 @@ namespace IxteVia
             // This builds the link for the parent column followed by its flagged child columns.
             // The child list is added only when there is at least one child.
             DataTable dt = DBClass.ExecuteDataTable(string.Format("SELECT * FROM InfoColumnTB WHERE InfoColumnIsTop=1 and  InfoColumnTypeID='{0}' order by cast(InfoColumnViewNum as int)  DESC", columnID));
-            builder.AppendFormat("<a href=\"{0}\" title=\"{1}\">{1}</a>", BuildConfig.htmlListPath + BuildData.GetColumnPageName(columnID) + "." + BuildConfig.htmlExName, BuildData.GetColumnName(columnID));
+            builder.AppendFormat("<a href=\"{0}\" title=\"{1}\">{1}</a>", BuildData.GetColumnPageName(columnID), BuildData.GetColumnName(columnID));
             if (dt.Rows.Count > 0)
             {
                 builder.Append("<ul class=\"navbar2\">");
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     int subColumnID = Convert.ToInt32(dt.Rows[i]["InfoColumnPKID"]);
-                    builder.AppendFormat("<li><a href=\"{0}\">{1}</a></li>", BuildConfig.htmlListPath + BuildData.GetColumnPageName(subColumnID) + "." + BuildConfig.htmlExName, BuildData.GetColumnName(subColumnID));
+                    builder.AppendFormat("<li><a href=\"{0}\">{1}</a></li>", BuildData.GetColumnPageName(subColumnID), BuildData.GetColumnName(subColumnID));
                 }
                 builder.Append("</ul>");
             }
