@@ -173,20 +173,22 @@ namespace SqlServerStandIn
                         return;
                     }
                     var rows = new List<object[]>();
+                    char[] types = null;
                     while (reader.Read())
                     {
+                        // an expression's type is its first value's storage class
+                        types ??= Types(reader);
                         object[] row = new object[reader.FieldCount];
                         reader.GetValues(row);
                         rows.Add(row);
                     }
-                    char[] types = new char[reader.FieldCount];
+                    types ??= Types(reader);
                     var body = new MemoryStream();
                     var bw = new BinaryWriter(body);
                     bw.Write((byte)0x81);
                     bw.Write((ushort)types.Length);
                     for (int i = 0; i < types.Length; i++)
                     {
-                        types[i] = TypeOf(reader.GetDataTypeName(i));
                         bw.Write(0);               // user type
                         bw.Write((ushort)0x0001);  // nullable
                         switch (types[i])
@@ -219,10 +221,19 @@ namespace SqlServerStandIn
             }
         }
 
-        /// <summary>The SQL Server type of a result column, from its declared type (or, for an expression, SQLite's storage class).</summary>
+        /// <summary>The SQL Server types of the result columns, from their declared types (or, for an expression, SQLite's storage class).</summary>
+        static char[] Types(SqliteDataReader reader)
+        {
+            char[] types = new char[reader.FieldCount];
+            for (int i = 0; i < types.Length; i++)
+            {
+                types[i] = TypeOf(reader.GetDataTypeName(i).ToUpperInvariant());
+            }
+            return types;
+        }
+
         static char TypeOf(string declared)
         {
-            declared = declared.ToUpperInvariant();
             if (declared.Contains("BIT")) return 'b';
             if (declared.Contains("INT")) return 'i';
             if (declared.Contains("DATE")) return 'd';
