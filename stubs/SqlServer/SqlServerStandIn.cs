@@ -183,35 +183,32 @@ namespace SqlServerStandIn
                         rows.Add(row);
                     }
                     types ??= Types(reader);
-                    var body = new MemoryStream();
-                    var bw = new BinaryWriter(body);
-                    bw.Write((byte)0x81);
-                    bw.Write((ushort)types.Length);
+                    w.Write((byte)0x81);
+                    w.Write((ushort)types.Length);
                     for (int i = 0; i < types.Length; i++)
                     {
-                        bw.Write(0);               // user type
-                        bw.Write((ushort)0x0001);  // nullable
+                        w.Write(0);               // user type
+                        w.Write((ushort)0x0001);  // nullable
                         switch (types[i])
                         {
-                            case 'i': bw.Write(new byte[] { 0x26, 4 }); break;
-                            case 'b': bw.Write(new byte[] { 0x68, 1 }); break;
-                            case 'd': bw.Write(new byte[] { 0x6F, 8 }); break;
-                            case 'f': bw.Write(new byte[] { 0x6D, 8 }); break;
-                            default: bw.Write(new byte[] { 0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34 }); break;   // nvarchar(max)
+                            case 'i': w.Write(new byte[] { 0x26, 4 }); break;
+                            case 'b': w.Write(new byte[] { 0x68, 1 }); break;
+                            case 'd': w.Write(new byte[] { 0x6F, 8 }); break;
+                            case 'f': w.Write(new byte[] { 0x6D, 8 }); break;
+                            default: w.Write(new byte[] { 0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34 }); break;   // nvarchar(max)
                         }
-                        bw.Write((byte)reader.GetName(i).Length);
-                        bw.Write(Encoding.Unicode.GetBytes(reader.GetName(i)));
+                        w.Write((byte)reader.GetName(i).Length);
+                        w.Write(Encoding.Unicode.GetBytes(reader.GetName(i)));
                     }
                     foreach (object[] row in rows)
                     {
-                        bw.Write((byte)0xD1);
+                        w.Write((byte)0xD1);
                         for (int i = 0; i < types.Length; i++)
                         {
-                            WriteValue(bw, types[i], row[i]);
+                            WriteValue(w, types[i], row[i]);
                         }
                     }
-                    Done(bw, 0x0010, rows.Count);
-                    w.Write(body.ToArray());
+                    Done(w, 0x0010, rows.Count);
                 }
                 catch (SqliteException e)
                 {
