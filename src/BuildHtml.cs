@@ -99,7 +99,7 @@ namespace IxteVia
 
                     // Rebuilding the article's own column keeps the paged lists in step with the
                     // new or changed article.
-                    CreateListHtml(int.Parse(content.Rows[0]["InfoContentColumID"].ToString()));
+                    bool listBuilt = CreateListHtml(int.Parse(content.Rows[0]["InfoContentColumID"].ToString()));
 
                     DBClass.connString = BuildConfig.connString;
                     // A parent column is rebuilt only when InfoColumnTypeID is set and is not "0",
@@ -108,7 +108,7 @@ namespace IxteVia
                     if (columnPerant.Rows.Count > 0 && !string.IsNullOrEmpty(columnPerant.Rows[0]["InfoColumnTypeID"].ToString())
                         && columnPerant.Rows[0]["InfoColumnTypeID"].ToString() != "0")
                     {
-                        CreateListHtml(int.Parse(columnPerant.Rows[0]["InfoColumnTypeID"].ToString()));
+                        listBuilt = CreateListHtml(int.Parse(columnPerant.Rows[0]["InfoColumnTypeID"].ToString())) && listBuilt;
                     }
 
                     #endregion
@@ -122,7 +122,8 @@ namespace IxteVia
                         CreateSidebarHtml();
                     }
                     #endregion
-                    result = true;
+                    // A list rebuild that failed makes the whole publish fail.
+                    result = listBuilt;
                 }
                 else
                 {

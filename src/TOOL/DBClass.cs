@@ -13,8 +13,9 @@ namespace TOOL
         {
         }
         /// <summary>
-        /// 连接字符串，调用前由调用方设置
+        /// 连接字符串，调用前由调用方在本线程设置（每个线程各有一份，并发请求互不覆盖）
         /// </summary>
+        [ThreadStatic]
         public static string connString = "";
 
         /// <summary>
