@@ -518,7 +518,7 @@ namespace IxteVia
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         // An uploaded image takes priority; otherwise the first image in the body
-                        // is used. Line 458 falls back to a default picture when both are empty.
+                        // is used. The <img> below falls back to a default picture when both are empty.
                         string imgurl = string.IsNullOrEmpty(dt.Rows[i]["InfoContentImgName"].ToString()) ? BuildCommon.getImageUrl(BuildCommon.SetContent(dt.Rows[i]["InfoContentContent"].ToString())) : BuildConfig.fileUrl + "InfoSys/upload/" + dt.Rows[i]["InfoContentImgName"].ToString();
                         string url = string.IsNullOrEmpty(dt.Rows[i]["InfoContentOutUrl"].ToString().Trim()) ? (BuildData.GetColumnPageName(int.Parse(dt.Rows[i]["InfoContentColumID"].ToString())) + "/" + dt.Rows[i]["InfoContentPKID"].ToString() + "." + BuildConfig.htmlExName) : dt.Rows[i]["InfoContentOutUrl"].ToString();
                         sb.Append("<li>");
