@@ -182,7 +182,7 @@ namespace IxteVia
                         // Pages hold three items each, so 7 items give Ceiling(7/3) = 3 pages, and
                         // 6 items give 2 pages. With no items this block is skipped and no list
                         // page is written.
-                        int pageCount = (int)System.Math.Ceiling((double)((double)DT_News.Rows.Count / (double)listPageSize));
+                        int pageCount = (int)System.Math.Ceiling((double)DT_News.Rows.Count / listPageSize);
                         for (int i = 1; i <= pageCount; i++)
                         {
                             //获取分页内容
