@@ -46,8 +46,6 @@ namespace IxteVia
                         // With no uploaded image the src is left empty. The card still shows an
                         // <img> element, with no fallback picture.
                         string imgurl = string.IsNullOrEmpty(content.Rows[0]["InfoContentImgName"].ToString()) ? "" : BuildConfig.fileUrl + "InfoSys/upload/" + content.Rows[0]["InfoContentImgName"].ToString();
-                        // This url is built here but is not used anywhere in the card.
-                        string url = string.IsNullOrEmpty(content.Rows[0]["InfoContentOutUrl"].ToString().Trim()) ? (BuildData.GetColumnPageName(int.Parse(content.Rows[0]["InfoContentColumID"].ToString()))  + "/" + content.Rows[0]["InfoContentPKID"].ToString() + "." + BuildConfig.htmlExName) : content.Rows[0]["InfoContentOutUrl"].ToString();
                         StringBuilder builder = new StringBuilder();
                         builder.Append("<style>.jcbpbox .p9_judge li img{width:200px;height:256px;}</style>");
                         builder.Append("<ul>");
