@@ -16,7 +16,7 @@ namespace IxteVia
         public bool CreatePageHtml(int articleID)
         {
             bool result = false;
-            string realPath = "/htmlTemplate/page.html";
+            string realPath = BuildConfig.htmlArticleTemplatePath;
             try
             {
                 DataTable content = BuildData.GetInfoContentInfo(articleID);
